@@ -917,7 +917,7 @@ namespace torneTec.SystemDesk.Components
             ProgrammaticallyLayoutSettings();
             // The customization dialog is replaced by SDCustomizationForm, built with the active
             // localizer and look and feel.
-            this.BarKeeperPart.GlobalBarManager.CreateCustomizationForm += CreateSDCustomizationForm;
+            BarKeeperPart.GlobalBarManager.CreateCustomizationForm += CreateSDCustomizationForm;
 
             
         }

@@ -18,7 +18,6 @@ using torneTec.SystemDesk.Core.Messages;
 using torneTec.SystemDesk.Core.Special;
 using torneTec.SystemDesk.ComponentFoundation;
 using torneTec.SystemDesk.Components.BarKeeper.Messages;
-using torneTec.SystemDesk.Components.Common;
 using torneTec.SystemDesk.LMCouple;
 using torneTec.SystemDesk.Security;
 using torneTec.SystemDesk.CommandStructure;
@@ -500,7 +499,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
         {
             foreach (Window window in InternalWindowList)
             {
-                if (window.DockState != DockingState.Hidden)
+                if (window.DockState != DockingState.MdiWindow)
                 {
                     window.ControlbarsMenuItem.ImageIndex = window.WindowIconImageIndex;
                     controlbarsMenuItems.Add(window.ControlbarsMenuItem);
@@ -675,7 +674,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
         }
 
         /// <summary>
-        /// Returns false only when the user answers Cancel after an IO or access error, which lets
+        /// Returns false only when the user answers No after an IO or access error, which lets
         /// the caller keep the window open. In embedded mode no dialog is shown and errors leave
         /// the result false. For any other exception in non-embedded mode the user is only informed
         /// and the result is true.
@@ -701,7 +700,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
                     SessionLayoutQuestionMessage newIOExceptionLayoutMessage = new SessionLayoutQuestionMessage(sessionLayoutFileName, userApplicationDataPath);
                     userAnswer = newIOExceptionLayoutMessage.Submit().Display().DialogResult;
 
-                    if (userAnswer == DialogResultCode.Cancel)
+                    if (userAnswer == DialogResultCode.No)
                     {
                         success = false;
                     }
@@ -724,7 +723,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
                     SessionLayoutQuestionMessage newNoAccessExceptionLayoutMessage = new SessionLayoutQuestionMessage(sessionLayoutFileName, userApplicationDataPath);
                     userAnswer = newNoAccessExceptionLayoutMessage.Submit().Display().DialogResult;
 
-                    if (userAnswer == DialogResultCode.Cancel)
+                    if (userAnswer == DialogResultCode.No)
                     {
                         success = false;
                     }
@@ -1200,11 +1199,9 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
             
             if (receivedMessage == null)
             {
-                // Path.Combine throws if userApplicationDataPath is null, and that happens before
-                // the null check on the next line.
-                string layoutPath = Path.Combine(userApplicationDataPath, sessionLayoutFileName);
+                string layoutPath = (userApplicationDataPath != null) ? Path.Combine(userApplicationDataPath, sessionLayoutFileName) : null;
                 
-                // A failed save cancels the close only when the user chose Cancel in the question
+                // A failed save cancels the close only when the user chose No in the question
                 // dialog. Settings are still saved and the backup is still deleted after that,
                 // even when the close has been cancelled.
                 if ((userApplicationDataPath != null) && (!SaveLayoutAtShutdown(layoutPath))) 
@@ -1258,7 +1255,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
         /// </summary>
         public bool GetActualState()
         {
-            LicenseObject licenseObject = LMCouple.GetHighestHeldLicense();
+            LicenseObject licenseObject = torneTec.SystemDesk.LMCouple.LMCouple.GetHighestHeldLicense();
 
 			if (licenseObject != null)
 			{
@@ -1350,12 +1347,12 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
         /// CustomGuiCommandsEventHandler ist called to customize the GuiCommands.
         /// </summary>
         public event CustomGuiCommandsEventHandler RequestCustomGuiCommands;
-        /// <summary>
-        /// Throws NullReferenceException when no handler is subscribed.
-        /// </summary>
         internal void FireRequestCustomGuiCommands(CustomGuiCommandsEventArgs customGuiEventArgs)
         {
-            RequestCustomGuiCommands(this, customGuiEventArgs);
+            if (RequestCustomGuiCommands != null)
+            {
+                RequestCustomGuiCommands(this, customGuiEventArgs);
+            }
         }
     }
 }

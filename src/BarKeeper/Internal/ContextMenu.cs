@@ -105,7 +105,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
             // 3 gives 1.
             int maxDepth = (int)Math.Floor(Math.Pow((double)10, (maxLevel - level) * 2));
             int thisLevelMin = startPosition;
-            // Exclusive upper bound of the children of startPosition; at level 1 from 0 this is
+            // Inclusive upper bound of the children of startPosition; at level 1 from 0 this is
             // 990000, at level 2 from 20000 it is 29900.
             int thisLevelMax = startPosition + (99 * maxDepth);
             IMenuItem menuItem = null;
@@ -117,7 +117,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
 
             // The list is sorted by position, so the first item outside (min, max) ends this level
             // and is left for the caller.
-            while (menuItem != null && (menuItem.Position > thisLevelMin && menuItem.Position < thisLevelMax)) // To stay on the current level.
+            while (menuItem != null && (menuItem.Position > thisLevelMin && menuItem.Position <= thisLevelMax)) // To stay on the current level.
             {
                 // Every item handled here, or in a deeper call, leaves the shared list, so no item
                 // is built twice.
@@ -343,12 +343,6 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
 
             contextMenu.ResumeLayout(false);
             contextMenu.Show(parentControl, origin, direction);
-
-            // Removing the handlers right after Show returns keeps them from also running on a
-            // later reuse of the strip; removing a null handler does nothing.
-            contextMenu.Opening -= contextMenuOpeningEventHandler;
-            contextMenu.Closing -= contextMenuClosingEventHandler;
-            contextMenu.Closed -= contextMenuClosedEventHandler;
         }
 
         /// <summary>

@@ -81,7 +81,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
       get
       {
         // This is read live from the main form, so it can differ from Current.
-        return torneTec.SystemDesk.Components.BarKeeper.BarKeeperPart.ApplicationMainForm.ActiveMdiChild;
+        return torneTec.SystemDesk.Components.BarKeeper.Internal.BarKeeperPart.ApplicationMainForm.ActiveMdiChild;
       }
     }
 
@@ -92,7 +92,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
     {
       get
       {
-        return torneTec.SystemDesk.Components.BarKeeper.BarKeeperPart.ApplicationMainForm.ActiveControl;
+        return torneTec.SystemDesk.Components.BarKeeper.Internal.BarKeeperPart.ApplicationMainForm.ActiveControl;
       }
     }
 
@@ -104,11 +104,11 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
     {
       // Children are matched by Form.Name, not by the dictionary key. Every match is activated in
       // turn, so the last one ends up active, and no match does nothing.
-      for( int i = 0; i < torneTec.SystemDesk.Components.BarKeeper.BarKeeperPart.ApplicationMainForm.MdiChildren.Length; i++)
+      for( int i = 0; i < torneTec.SystemDesk.Components.BarKeeper.Internal.BarKeeperPart.ApplicationMainForm.MdiChildren.Length; i++)
       {
-        if( torneTec.SystemDesk.Components.BarKeeper.BarKeeperPart.ApplicationMainForm.MdiChildren[i].Name == name)
+        if( torneTec.SystemDesk.Components.BarKeeper.Internal.BarKeeperPart.ApplicationMainForm.MdiChildren[i].Name == name)
         {
-          torneTec.SystemDesk.Components.BarKeeper.BarKeeperPart.ApplicationMainForm.MdiChildren[i].Activate();
+          torneTec.SystemDesk.Components.BarKeeper.Internal.BarKeeperPart.ApplicationMainForm.MdiChildren[i].Activate();
         }
       }
     }

@@ -374,13 +374,12 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
                     primaryEventHandler += value;
 
                     // Reapplies a previously requested Enabled=true now that a handler exists;
-                    // eventHasHandler is still false at this point, so the bar items are not
-                    // enabled by this call.
+                    // eventHasHandler is set first, so the bar items are enabled by this call.
+                    eventHasHandler = true;
                     if (enabled)
                     {
                         SetEnableState(true);
                     }
-                    eventHasHandler = true;
                     foreach (BarItem item in BarKeeperPart.GlobalBarManager.Items)
                     {
                         if (item is BarButtonItem)

@@ -101,7 +101,8 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
         /// <param name="e">The event data (never null)</param>
         void OnWindowsActiveSelectedObjectChanged(object sender, EventArgs e)
         {
-            if (windows != null)
+            // A switch to no selection leaves the states of the previous selection as they are.
+            if (windows != null && windows.ActiveSelectedObject != null)
             {
                 IWindow window = Windows.Current;
                 object selectedObject = Windows.ActiveSelectedObject;
@@ -118,18 +119,15 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
                     // Try to access base type specific event handler
                     foreach (Type baseType in baseTypeHandlerDictionary.Keys)
                     {
-                        // IsInstanceOfType is called with a Type object as the argument, so it
-                        // tests the Type instance itself, not an object of the previously selected
-                        // type.
-                        if (baseType.IsInstanceOfType(previouslySelectedType))
+                        if (baseType.IsAssignableFrom(previouslySelectedType))
                         {
                             baseTypeHandlerDictionary[baseType].FireDeactivateGuiCommandStatesForSelectionEvent(window, selectedObject);
                         }
                     }
-                    
-                    // Remember the type of the previously selected object
-                    previouslySelectedType = selectedObject.GetType();
                 }
+                
+                // Remember the type of the previously selected object
+                previouslySelectedType = selectedObject.GetType();
                 
                 // Activate GuiCommands' states for freshly selected object
                 
@@ -157,7 +155,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
         /// <param name="e">The event data (may be empty but not null)</param>
         void OnWindowsActiveSelectedObjectsChanged(object sender, EventArgs e)
         {
-            if (windows != null)
+            if (windows != null && windows.ActiveSelectedObjects != null)
             {
                 IWindow window = Windows.Current;
                 object[] selectedObjects = Windows.ActiveSelectedObjects;
@@ -174,15 +172,15 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
                     // Try to access base type specific event handler
                     foreach (Type baseType in baseTypeHandlerDictionary.Keys)
                     {
-                        if (baseType.IsInstanceOfType(previouslySelectedType))
+                        if (baseType.IsAssignableFrom(previouslySelectedType))
                         {
                             baseTypeHandlerDictionary[baseType].FireDeactivateGuiCommandStatesForSelectionEvent(window, selectedObjects);
                         }
                     }
-
-                    // Remember the type of the previously selected object
-                    previouslySelectedType = selectedObjects.GetType();
                 }
+
+                // Remember the type of the previously selected object
+                previouslySelectedType = selectedObjects.GetType();
 
                 // Activate GuiCommands' states for new multiple selection
 

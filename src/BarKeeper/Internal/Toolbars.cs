@@ -88,10 +88,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
       if (this.TryGetValue(Name, out toolbar) && (null != toolbar))
       {
         //got the toolbar with name key Name
-        toolbar.Visible = true;
-        
-        // Getting a toolbar always shows it as a side effect. A missing key or a stored null
-        // throws ToolbarNotFoundException.
+        // A missing key or a stored null throws ToolbarNotFoundException.
         return toolbar;
       }
       else

@@ -34,6 +34,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
         {
           if (this.current != null)
           {
+            this.activeSelectedObject = null;
             this.activeSelectedObjects = null;
             // The old window is unsubscribed before it is replaced, so its later selection changes
             // no longer reach this dictionary.

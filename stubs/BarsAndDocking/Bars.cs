@@ -528,6 +528,10 @@ namespace DevExpress.XtraBars
                     Clear(dropDown.DropDownItems);
                 }
             }
+            foreach (ToolStripItem view in target.Cast<ToolStripItem>().ToList())
+            {
+                view.Dispose();
+            }
             target.Clear();
         }
     }

@@ -17,7 +17,7 @@ namespace BarKeeper.Tests
     /// it does what other components of the application do: it offers custom tools and creates
     /// windows and status bar items.
     /// </summary>
-    public sealed class App
+    public sealed class App : IDisposable
     {
         public static readonly string Root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "barkeeper-tests-" + Guid.NewGuid().ToString("N"))).FullName;
         public static readonly string DataDir = Path.Combine(Root, "data");
@@ -82,6 +82,12 @@ namespace BarKeeper.Tests
             e.GuiCommandConfigurations.Add("ViewControlbarsMenuItem", tools);
         }
 
+        /// <summary>Disposes the main window on its thread, which ends its message loop.</summary>
+        public void Dispose()
+        {
+            Ui(() => Form.Dispose());
+        }
+
         public void Ui(Action action)
         {
             Form.Invoke(action);
@@ -137,7 +143,7 @@ namespace BarKeeper.Tests
 
         public ToolStrip Toolbar(string caption)
         {
-            return Form.Controls.OfType<ToolStrip>().Single(s => s.Text == caption);
+            return Form.Controls.OfType<ToolStrip>().Single(s => s.Text.Replace("&", "") == caption);
         }
 
         /// <summary>Answers the message boxes that the action shows, in order.</summary>
@@ -196,6 +202,27 @@ namespace BarKeeper.Tests
                 field.SetValue(null, value);
             }
             return field.GetValue(null);
+        }
+
+        /// <summary>Runs an action that closes the main window and keeps it open; returns whether the BarKeeper cancelled the close.</summary>
+        public bool? CloseKeepingTheWindow(Action close)
+        {
+            bool? cancelled = null;
+            FormClosingEventHandler keepOpen = (sender, e) =>
+            {
+                cancelled = e.Cancel;
+                e.Cancel = true;
+            };
+            Ui(() => Form.FormClosing += keepOpen);
+            try
+            {
+                close();
+            }
+            finally
+            {
+                Ui(() => Form.FormClosing -= keepOpen);
+            }
+            return cancelled;
         }
 
         public object Call(object target, string method)

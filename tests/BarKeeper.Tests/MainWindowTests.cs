@@ -216,9 +216,9 @@ namespace BarKeeper.Tests
         {
             app.Ui(() =>
             {
-                // F1 is left to an active MDI child or dock panel.
+                // F1 is left to an active MDI child or dock panel, so the MDI area takes the focus.
                 app.BarKeeper.Windows.CloseAll();
-                app.Form.ActiveControl = null;
+                app.Form.ActiveControl = app.Form.Controls.OfType<MdiClient>().Single();
                 typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                     .Invoke(app.Form, new object[] { new KeyEventArgs(Keys.F1) });
             });

@@ -32,15 +32,12 @@ namespace DevExpress.XtraBars
 
     public class ItemClickEventArgs : EventArgs
     {
-        public ItemClickEventArgs(BarItem item, BarItemLink link)
+        public ItemClickEventArgs(BarItem item)
         {
             Item = item;
-            Link = link;
         }
 
         public BarItem Item { get; private set; }
-
-        public BarItemLink Link { get; private set; }
     }
 
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
@@ -59,27 +56,18 @@ namespace DevExpress.XtraBars
 
     public class HighlightedLinkChangedEventArgs : EventArgs
     {
-        public HighlightedLinkChangedEventArgs(BarItemLink link, BarItemLink prevLink)
+        public HighlightedLinkChangedEventArgs(BarItemLink link)
         {
             Link = link;
-            PrevLink = prevLink;
         }
 
         public BarItemLink Link { get; private set; }
-
-        public BarItemLink PrevLink { get; private set; }
     }
 
     public delegate void HighlightedLinkChangedEventHandler(object sender, HighlightedLinkChangedEventArgs e);
 
     public class LayoutUpgadeEventArgs : EventArgs
     {
-        public LayoutUpgadeEventArgs(string previousVersion)
-        {
-            PreviousVersion = previousVersion;
-        }
-
-        public string PreviousVersion { get; private set; }
     }
 
     public delegate void LayoutUpgadeEventHandler(object sender, LayoutUpgadeEventArgs e);
@@ -98,20 +86,15 @@ namespace DevExpress.XtraBars
             Key = key;
         }
 
-        public Keys Key { get; private set; }
+        internal Keys Key { get; private set; }
     }
 
+    /// <summary>A category of items, as the customization of the library groups them.</summary>
     public class BarManagerCategory
     {
         public BarManagerCategory(string name, Guid guid)
         {
-            Name = name;
-            Guid = guid;
         }
-
-        public string Name { get; private set; }
-
-        public Guid Guid { get; private set; }
     }
 
     /// <summary>Holds the paint style by name; the tool strips follow it.</summary>
@@ -306,11 +289,10 @@ namespace DevExpress.XtraBars
             {
                 return;
             }
-            BarItemLink previous = highlightedLink;
             highlightedLink = link;
             if (HighlightedLinkChanged != null)
             {
-                HighlightedLinkChanged(this, new HighlightedLinkChangedEventArgs(link, previous));
+                HighlightedLinkChanged(this, new HighlightedLinkChangedEventArgs(link));
             }
         }
 
@@ -410,7 +392,7 @@ namespace DevExpress.XtraBars
             string version = root.GetAttribute("Version");
             if (version != (LayoutVersion ?? "") && LayoutUpgrade != null)
             {
-                LayoutUpgrade(this, new LayoutUpgadeEventArgs(version));
+                LayoutUpgrade(this, new LayoutUpgadeEventArgs());
             }
         }
 
@@ -454,16 +436,6 @@ namespace DevExpress.XtraBars
         internal BarItemLinkCollection(Action changed)
         {
             this.changed = changed;
-        }
-
-        public int Count
-        {
-            get { return links.Count; }
-        }
-
-        public BarItemLink this[int index]
-        {
-            get { return links[index]; }
         }
 
         public BarItemLink Add(BarItem item)
@@ -810,27 +782,27 @@ namespace DevExpress.XtraBars
             }
         }
 
-        internal void OnClick(BarItemLink link)
+        internal void OnClick()
         {
             if (ItemClick != null)
             {
-                ItemClick(manager, new ItemClickEventArgs(this, link));
+                ItemClick(manager, new ItemClickEventArgs(this));
             }
         }
 
-        internal void OnPress(BarItemLink link)
+        internal void OnPress()
         {
             if (ItemPress != null)
             {
-                ItemPress(manager, new ItemClickEventArgs(this, link));
+                ItemPress(manager, new ItemClickEventArgs(this));
             }
         }
 
-        internal void OnDoubleClick(BarItemLink link)
+        internal void OnDoubleClick()
         {
             if (ItemDoubleClick != null)
             {
-                ItemDoubleClick(manager, new ItemClickEventArgs(this, link));
+                ItemDoubleClick(manager, new ItemClickEventArgs(this));
             }
         }
 
@@ -865,7 +837,7 @@ namespace DevExpress.XtraBars
         internal virtual IEnumerable<ToolStripItem> CreateViewsOf(BarItemLink link, StripKind kind)
         {
             ToolStripItem view = kind == StripKind.Menu ? (ToolStripItem)new ToolStripMenuItem() : new ToolStripButton();
-            view.Click += (sender, e) => OnClick(link);
+            view.Click += (sender, e) => OnClick();
             yield return view;
         }
 
@@ -975,7 +947,7 @@ namespace DevExpress.XtraBars
         {
             ToolStripItem view = kind == StripKind.Status ? new ToolStripStatusLabel() : new ToolStripLabel();
             view.DoubleClickEnabled = true;
-            view.DoubleClick += (sender, e) => OnDoubleClick(link);
+            view.DoubleClick += (sender, e) => OnDoubleClick();
             yield return view;
         }
 
@@ -1050,7 +1022,7 @@ namespace DevExpress.XtraBars
             {
                 ToolStripComboBox comboBox = new ToolStripComboBox();
                 comboBox.SelectedIndexChanged += (sender, e) => TakeValue(comboBox.SelectedItem);
-                comboBox.DropDown += (sender, e) => OnPress(link);
+                comboBox.DropDown += (sender, e) => OnPress();
                 yield return comboBox;
             }
             else

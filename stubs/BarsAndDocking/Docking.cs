@@ -40,15 +40,9 @@ namespace DevExpress.XtraBars.Docking
 
     public class VisibilityChangedEventArgs : DockPanelEventArgs
     {
-        public VisibilityChangedEventArgs(DockPanel panel, DockVisibility visibility, DockVisibility oldVisibility) : base(panel)
+        public VisibilityChangedEventArgs(DockPanel panel) : base(panel)
         {
-            Visibility = visibility;
-            OldVisibility = oldVisibility;
         }
-
-        public DockVisibility Visibility { get; private set; }
-
-        public DockVisibility OldVisibility { get; private set; }
     }
 
     public delegate void VisibilityChangedEventHandler(object sender, VisibilityChangedEventArgs e);
@@ -233,7 +227,7 @@ namespace DevExpress.XtraBars.Docking
                 }
                 if (VisibilityChanged != null)
                 {
-                    VisibilityChanged(this, new VisibilityChangedEventArgs(this, value, oldVisibility));
+                    VisibilityChanged(this, new VisibilityChangedEventArgs(this));
                 }
             }
         }

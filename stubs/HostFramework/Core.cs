@@ -16,7 +16,7 @@ namespace torneTec.SystemDesk.Core
     public static class EnvironmentManager
     {
         /// <summary>Environment variable that points the user data folder elsewhere, for tests.</summary>
-        public const string UserDataVariable = "BARKEEPER_USER_DATA";
+        private const string UserDataVariable = "BARKEEPER_USER_DATA";
 
         public static string ApplicationName
         {

@@ -35,7 +35,7 @@ namespace torneTec.SystemDesk.Core
             parameters.Add(value);
         }
 
-        public string Text
+        private string Text
         {
             get
             {

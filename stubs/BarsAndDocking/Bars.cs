@@ -109,8 +109,8 @@ namespace DevExpress.XtraBars
             set
             {
                 paintStyleName = value;
-                ToolStripManager.RenderMode = value == "Office2003" || value == "OfficeXP"
-                    ? ToolStripManagerRenderMode.Professional : ToolStripManagerRenderMode.System;
+                ToolStripManager.RenderMode = value == "Office2000"
+                    ? ToolStripManagerRenderMode.System : ToolStripManagerRenderMode.Professional;
             }
         }
 
@@ -383,6 +383,7 @@ namespace DevExpress.XtraBars
                     DockPanel panel = DockManager.Panels.FirstOrDefault(p => p.ID.ToString() == element.GetAttribute("Key"));
                     if (panel != null)
                     {
+                        panel.DockAt(Parse<DockingStyle>(element, "Dock"));
                         panel.Size = new Size(int.Parse(element.GetAttribute("Width")), int.Parse(element.GetAttribute("Height")));
                         panel.FloatLocation = new Point(int.Parse(element.GetAttribute("FloatX")), int.Parse(element.GetAttribute("FloatY")));
                         panel.Visibility = Parse<DockVisibility>(element, "Visibility");
@@ -964,7 +965,7 @@ namespace DevExpress.XtraBars
             view.AutoSize = autoSize != BarStaticItemSize.None;
             if (autoSize == BarStaticItemSize.None && Width > 0)
             {
-                view.Width = Width;
+                view.Size = new Size(Width, 22);
             }
         }
     }
@@ -1060,7 +1061,7 @@ namespace DevExpress.XtraBars
                 if (Width > 0)
                 {
                     view.AutoSize = false;
-                    view.Width = Width;
+                    view.Size = new Size(Width, 22);
                 }
                 ToolStripProgressBar progressBar = view as ToolStripProgressBar;
                 RepositoryItemProgressBar progressEdit = edit as RepositoryItemProgressBar;

@@ -72,7 +72,7 @@ namespace DevExpress.XtraBars.Customization
             manager = barManager;
             foreach (Bar bar in manager.Bars)
             {
-                localizationManager.toolBarsList.Items.Add(bar.Text ?? bar.BarName ?? "");
+                localizationManager.toolBarsList.Items.Add((bar.Text ?? bar.BarName ?? "").Replace("&", ""));
             }
             if (localizationManager.toolBarsList.Items.Count > 0)
             {

@@ -122,6 +122,8 @@ namespace DevExpress.XtraBars.Docking
             closeButton.Dock = System.Windows.Forms.DockStyle.Right;
             closeButton.Width = HeaderHeight;
             closeButton.FlatStyle = FlatStyle.Flat;
+            closeButton.BackColor = SystemColors.Control;
+            closeButton.ForeColor = SystemColors.ControlText;
             closeButton.Click += (sender, e) => Close();
             header.Controls.Add(closeButton);
             Controls.Add(controlContainer);
@@ -263,11 +265,7 @@ namespace DevExpress.XtraBars.Docking
                 }
                 return;
             }
-            base.Dock = style == DockingStyle.Top ? System.Windows.Forms.DockStyle.Top
-                : style == DockingStyle.Bottom ? System.Windows.Forms.DockStyle.Bottom
-                : style == DockingStyle.Right ? System.Windows.Forms.DockStyle.Right
-                : style == DockingStyle.Fill ? System.Windows.Forms.DockStyle.Fill
-                : System.Windows.Forms.DockStyle.Left;
+            base.Dock = ToDockStyle(style);
             if (form != null)
             {
                 form.Controls.Add(this);
@@ -277,6 +275,25 @@ namespace DevExpress.XtraBars.Docking
                 {
                     client.BringToFront();
                 }
+            }
+        }
+
+        private static System.Windows.Forms.DockStyle ToDockStyle(DockingStyle style)
+        {
+            return style == DockingStyle.Top ? System.Windows.Forms.DockStyle.Top
+                : style == DockingStyle.Bottom ? System.Windows.Forms.DockStyle.Bottom
+                : style == DockingStyle.Right ? System.Windows.Forms.DockStyle.Right
+                : style == DockingStyle.Fill ? System.Windows.Forms.DockStyle.Fill
+                : System.Windows.Forms.DockStyle.Left;
+        }
+
+        /// <summary>Moves a panel docked at a side of the form to another side, as a saved layout says.</summary>
+        internal void DockAt(DockingStyle style)
+        {
+            if (floatForm == null && ParentPanel == null && style != DockingStyle.Float && style != dock)
+            {
+                dock = style;
+                base.Dock = ToDockStyle(style);
             }
         }
 

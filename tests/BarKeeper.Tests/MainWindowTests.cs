@@ -197,7 +197,7 @@ namespace BarKeeper.Tests
             app.Ui(() =>
             {
                 CustomizationForm dialog = Application.OpenForms.OfType<CustomizationForm>().Single();
-                Assert.Equal(new[] { "Main Menu", "Status Bar", "&Tools" }, dialog.LManager.toolBarsList.Items.Cast<string>());
+                Assert.Equal(new[] { "Main Menu", "Status Bar", "Tools" }, dialog.LManager.toolBarsList.Items.Cast<string>());
                 Assert.False(dialog.LManager.btResetBar.Enabled);
                 dialog.Controls.Find("helpButton", false).OfType<Button>().Single().PerformClick();
                 Assert.Contains("Help: 91-100-100", App.Log);

@@ -158,6 +158,7 @@ namespace DevExpress.XtraBars
                 bar.Manager = this;
                 bar.CreateStrip();
             };
+            items.Added += item => item.Attach(this);
         }
 
         public UniqueCollection<BarItem> Items
@@ -758,6 +759,11 @@ namespace DevExpress.XtraBars
         {
             get { return width; }
             set { width = value; Refresh(); }
+        }
+
+        internal void Attach(BarManager barManager)
+        {
+            manager = barManager;
         }
 
         public event ItemClickEventHandler ItemClick;

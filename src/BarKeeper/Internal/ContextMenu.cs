@@ -115,7 +115,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
                 menuItem = menuItemList[0] as IMenuItem;
             }
 
-            // The list is sorted by position, so the first item outside (min, max) ends this level
+            // The list is sorted by position, so the first item outside (min, max] ends this level
             // and is left for the caller.
             while (menuItem != null && (menuItem.Position > thisLevelMin && menuItem.Position <= thisLevelMax)) // To stay on the current level.
             {

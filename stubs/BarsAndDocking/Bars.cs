@@ -891,7 +891,7 @@ namespace DevExpress.XtraBars
             if (button != null)
             {
                 button.Checked = down;
-                button.DisplayStyle = button.Image != null ? ToolStripItemDisplayStyle.Image : ToolStripItemDisplayStyle.Text;
+                button.DisplayStyle = button.Image != null ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Text;
             }
         }
     }

@@ -34,7 +34,7 @@ namespace DevExpress.Utils
             }
         }
 
-        public event EventHandler Changed;
+        internal event EventHandler Changed;
     }
 }
 

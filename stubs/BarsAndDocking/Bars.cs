@@ -20,7 +20,7 @@ namespace DevExpress.XtraBars
 {
     public enum BarItemVisibility { Always, Never }
 
-    public enum BarDockStyle { None, Left, Top, Right, Bottom }
+    public enum BarDockStyle { None, Left, Top, Bottom }
 
     public enum BarCanDockStyle { Top, Bottom }
 
@@ -626,7 +626,6 @@ namespace DevExpress.XtraBars
             switch (style)
             {
                 case BarDockStyle.Left: return System.Windows.Forms.DockStyle.Left;
-                case BarDockStyle.Right: return System.Windows.Forms.DockStyle.Right;
                 case BarDockStyle.Bottom: return System.Windows.Forms.DockStyle.Bottom;
                 default: return System.Windows.Forms.DockStyle.Top;
             }
@@ -652,7 +651,8 @@ namespace DevExpress.XtraBars
             }
             else if (this == Manager.StatusBar)
             {
-                strip = new StatusStrip();
+                // The status bar keeps its height while its text is empty.
+                strip = new StatusStrip { MinimumSize = new Size(0, 22) };
             }
             else
             {

@@ -32,8 +32,6 @@ namespace DevExpress.XtraBars.Docking
         public DockPanelCancelEventArgs(DockPanel panel) : base(panel)
         {
         }
-
-        public bool Cancel { get; set; }
     }
 
     public delegate void DockPanelCancelEventHandler(object sender, DockPanelCancelEventArgs e);
@@ -77,14 +75,12 @@ namespace DevExpress.XtraBars.Docking
             return panel;
         }
 
-        internal bool RaiseClosing(DockPanel panel)
+        internal void RaiseClosing(DockPanel panel)
         {
-            DockPanelCancelEventArgs args = new DockPanelCancelEventArgs(panel);
             if (ClosingPanel != null)
             {
-                ClosingPanel(this, args);
+                ClosingPanel(this, new DockPanelCancelEventArgs(panel));
             }
-            return !args.Cancel;
         }
 
         internal void RaiseClosed(DockPanel panel)
@@ -297,13 +293,10 @@ namespace DevExpress.XtraBars.Docking
             }
         }
 
-        /// <summary>Closes the panel unless a ClosingPanel handler cancels it.</summary>
+        /// <summary>Closes the panel after the ClosingPanel handlers have run.</summary>
         public void Close()
         {
-            if (!manager.RaiseClosing(this))
-            {
-                return;
-            }
+            manager.RaiseClosing(this);
             Visibility = DockVisibility.Hidden;
             if (ClosedPanel != null)
             {

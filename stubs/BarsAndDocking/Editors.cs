@@ -15,7 +15,7 @@ using DevExpress.XtraTab;
 
 namespace DevExpress.Utils
 {
-    public enum DefaultBoolean { True, False, Default }
+    public enum DefaultBoolean { True, False }
 
     public class AppearanceObject
     {
@@ -269,7 +269,7 @@ namespace DevExpress.XtraTabbedMdi
             {
                 if (mdiParent != null)
                 {
-                    mdiParent.MdiChildActivate -= MdiParent_MdiChildActivate;
+                    mdiParent.MdiChildActivate -= Children_Changed;
                     mdiParent.Controls.Remove(tabs);
                     tabs = null;
                 }
@@ -286,7 +286,7 @@ namespace DevExpress.XtraTabbedMdi
                     {
                         client.BringToFront();
                     }
-                    mdiParent.MdiChildActivate += MdiParent_MdiChildActivate;
+                    mdiParent.MdiChildActivate += Children_Changed;
                     RefreshTabs();
                 }
             }
@@ -302,16 +302,21 @@ namespace DevExpress.XtraTabbedMdi
             Form[] children = mdiParent == null ? new Form[0] : mdiParent.MdiChildren;
             foreach (Form gone in pages.Keys.Except(children).ToList())
             {
+                gone.TextChanged -= Children_Changed;
+                gone.FormClosed -= Children_Changed;
                 pages.Remove(gone);
             }
             foreach (Form child in children.Where(c => !pages.ContainsKey(c)))
             {
                 pages.Add(child, new XtraMdiTabPage(this, child));
+                // A tab follows its child's caption and goes when the child closes.
+                child.TextChanged += Children_Changed;
+                child.FormClosed += Children_Changed;
             }
             return children.Select(c => pages[c]).ToList();
         }
 
-        private void MdiParent_MdiChildActivate(object sender, EventArgs e)
+        private void Children_Changed(object sender, EventArgs e)
         {
             RefreshTabs();
         }

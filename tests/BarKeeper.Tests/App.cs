@@ -44,6 +44,7 @@ namespace BarKeeper.Tests
                     Component.PrepareToStart();
                     BarKeeper.Windows.Create("Project Explorer", "Project Explorer", DockingState.ControlBarLeft, true);
                     BarKeeper.Windows.Create("MessageBrowserControlBar", "Messages", DockingState.ControlBarBottom, true);
+                    BarKeeper.Windows.Create("Properties", "Properties", DockingState.Hidden, false);
                     BarKeeper.Windows.Create("Doc1", "Document 1", DockingState.MdiWindow, true);
                     BarKeeper.Statusbar.StatusBarItems.CreateOrGetTextStrip("Mode", 1, 80);
                     BarKeeper.Statusbar.StatusBarItems.CreateOrGetProgressBar("Progress", 2, 100, global::BarKeeper.Interfaces.Statusbar.ProgressBarTextMode.NoText);
@@ -223,11 +224,6 @@ namespace BarKeeper.Tests
                 Ui(() => Form.FormClosing -= keepOpen);
             }
             return cancelled;
-        }
-
-        public object Call(object target, string method)
-        {
-            return Ui(() => target.GetType().GetMethod(method).Invoke(target, null));
         }
     }
 

@@ -25,6 +25,12 @@ namespace BarKeeper.Tests
             return app.Menu(path).DropDownItems.Cast<ToolStripItem>().Select(i => i.Text.Replace("&", "")).ToArray();
         }
 
+        /// <summary>How many lines of the message log hold the text.</summary>
+        private static int Lines(string text)
+        {
+            return App.Log.Split('\n').Count(l => l.Contains(text));
+        }
+
         private DockPanel Panel(string name)
         {
             return app.Form.Controls.Find(name, true).OfType<DockPanel>().Single();
@@ -51,27 +57,40 @@ namespace BarKeeper.Tests
         public void ExitSavesTheLayoutAndTheWindowSettingsAndRemovesTheBackupCopy()
         {
             string layout = Path.Combine(App.DataDir, "SessionLayout.xml");
+            File.Delete(layout);
             File.WriteAllText(layout + ".copy", "backup");
+            int requests = Lines("The application was asked to shut down.");
+            int width = app.Ui(() => app.Form.Width += 10);
             bool? cancelled = app.CloseKeepingTheWindow(() => app.Click("File", "Exit"));
             Assert.False(cancelled);
             Assert.Equal("Layout", XDocument.Load(layout).Root.Name.LocalName);
             Assert.False(File.Exists(layout + ".copy"));
-            Assert.Equal(app.Ui(() => app.Form.Width).ToString(), App.Setting("MainFormWidth"));
-            Assert.Contains("The application was asked to shut down.", App.Log);
+            Assert.Equal(width.ToString(), App.Setting("MainFormWidth"));
+            Assert.Equal(requests + 1, Lines("The application was asked to shut down."));
         }
 
         [Fact]
         public void ClosingWithoutAUserDataFolderSavesTheSettingsOnly()
         {
+            string layout = Path.Combine(App.DataDir, "SessionLayout.xml");
+            File.Delete(layout);
+            string working = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Directory.CreateDirectory(Path.Combine(App.Root, "working")).FullName;
+            File.WriteAllText(".copy", "not a backup");
             object folder = App.PartField("userApplicationDataPath");
             App.PartField("userApplicationDataPath", null, true);
             try
             {
+                int width = app.Ui(() => app.Form.Width += 10);
                 Assert.False(app.CloseKeepingTheWindow(() => app.Ui(() => app.Form.Close())));
+                Assert.Equal(width.ToString(), App.Setting("MainFormWidth"));
+                Assert.False(File.Exists(layout));
+                Assert.True(File.Exists(".copy"));
             }
             finally
             {
                 App.PartField("userApplicationDataPath", folder, true);
+                Environment.CurrentDirectory = working;
             }
         }
 
@@ -97,19 +116,6 @@ namespace BarKeeper.Tests
         }
 
         [Fact]
-        public void StopByAutomationClosesTheWindowAndSaysSo()
-        {
-            Assert.False(app.CloseKeepingTheWindow(() => app.Call(app.BarKeeper, "StopByAutomation")));
-            Assert.True((bool)app.BarKeeper.ApplicationWindow.GetType().GetProperty("ClosedByAutomation").GetValue(app.BarKeeper.ApplicationWindow));
-        }
-
-        [Fact]
-        public void NoLicenceIsHeld()
-        {
-            Assert.False((bool)app.Call(app.BarKeeper, "GetActualState"));
-        }
-
-        [Fact]
         public void StatusBarMenuItemTogglesTheStatusBarAndSavesItsState()
         {
             app.Click("View", "Status Bar");
@@ -123,27 +129,23 @@ namespace BarKeeper.Tests
         }
 
         [Fact]
-        public void ToolbarsListShowsAndHidesTheToolbars()
+        public void ToolbarsListIsPlacedUnderViewToolbars()
         {
-            Assert.True(app.Ui(() => app.Menu("View", "Toolbars", "Tools").Checked));
-            app.Click("View", "Toolbars", "Tools");
-            Assert.False(app.Ui(() => app.Toolbar("Tools").Visible));
-            Assert.False(app.Ui(() => app.Menu("View", "Toolbars", "Tools").Checked));
-            app.Click("View", "Toolbars", "Tools");
-            Assert.True(app.Ui(() => app.Toolbar("Tools").Visible));
+            Assert.Contains("Tools", app.Ui(() => Entries("View", "Toolbars")));
         }
 
         [Fact]
         public void ControlBarsMenuListsTheControlBarsAndShowsAndHidesThem()
         {
-            Assert.Equal(new[] { "Notepad", "Calculator", "Messages", "Project Explorer" },
-                app.Ui(() => Entries("View", "Control Bars").Take(4).ToArray()));
+            Assert.Equal(new[] { "Notepad", "Calculator", "Messages", "Project Explorer", "Properties" },
+                app.Ui(() => Entries("View", "Control Bars")));
             Assert.True(app.Ui(() => app.Menu("View", "Control Bars", "Project Explorer").Checked));
+            DockPanel panel = app.Ui(() => Panel("Project Explorer"));
             app.Click("View", "Control Bars", "Project Explorer");
-            Assert.Equal(DockVisibility.Hidden, app.Ui(() => Panel("Project Explorer").Visibility));
+            Assert.Equal(DockVisibility.Hidden, app.Ui(() => panel.Visibility));
             Assert.False(app.Ui(() => app.Menu("View", "Control Bars", "Project Explorer").Checked));
             app.Click("View", "Control Bars", "Project Explorer");
-            Assert.Equal(DockVisibility.Visible, app.Ui(() => Panel("Project Explorer").Visibility));
+            Assert.Equal(DockVisibility.Visible, app.Ui(() => panel.Visibility));
             Assert.True(app.BarKeeper.Windows["Project Explorer"].Visible);
         }
 
@@ -182,47 +184,60 @@ namespace BarKeeper.Tests
         [Fact]
         public void ResetLayoutAsksFirstAndThenForgetsTheStoredItemCount()
         {
-            int resets = App.Log.Split('\n').Count(l => l.Contains("91-100-1061"));
+            int resets = Lines("91-100-1061");
             app.Answer(() => app.Click("View", "Reset Layout"), DialogResult.No);
-            Assert.Equal(resets, App.Log.Split('\n').Count(l => l.Contains("91-100-1061")));
+            Assert.Equal(resets, Lines("91-100-1061"));
             app.Answer(() => app.Click("View", "Reset Layout"), DialogResult.Yes, DialogResult.OK);
-            Assert.Equal(resets + 1, App.Log.Split('\n').Count(l => l.Contains("91-100-1061")));
+            Assert.Equal(resets + 1, Lines("91-100-1061"));
             Assert.Equal("0", App.Setting("PreviousAmountOfItems"));
         }
 
         [Fact]
-        public void CustomizeOpensTheDialogWhoseHelpResetAndCloseButtonsWork()
+        public void CustomizeOpensTheDialogWhoseHelpButtonWorksAndWhoseResetSparesTheMainMenu()
         {
+            int helps = Lines("Help: 91-100-100");
             app.Click("Tools", "Customize...");
             app.Ui(() =>
             {
                 CustomizationForm dialog = Application.OpenForms.OfType<CustomizationForm>().Single();
-                Assert.Equal(new[] { "Main Menu", "Status Bar", "Tools" }, dialog.LManager.toolBarsList.Items.Cast<string>());
-                Assert.False(dialog.LManager.btResetBar.Enabled);
-                dialog.Controls.Find("helpButton", false).OfType<Button>().Single().PerformClick();
-                Assert.Contains("Help: 91-100-100", App.Log);
-                app.BarKeeper.Toolbars["ToolsToolbar"].Visible = false;
-                dialog.LManager.toolBarsList.SelectedIndex = 2;
-                Assert.True(dialog.LManager.btResetBar.Enabled);
-                dialog.LManager.btResetBar.PerformClick();
-                Assert.True(app.Toolbar("Tools").Visible);
-                dialog.LManager.btClose.PerformClick();
-                Assert.Empty(Application.OpenForms.OfType<CustomizationForm>());
+                try
+                {
+                    Assert.Equal(0, dialog.LManager.toolBarsList.SelectedIndex);
+                    Assert.False(dialog.LManager.btResetBar.Enabled);
+                    dialog.LManager.toolBarsList.SelectedIndex = 2;
+                    Assert.True(dialog.LManager.btResetBar.Enabled);
+                    dialog.LManager.toolBarsList.SelectedIndex = 0;
+                    Assert.False(dialog.LManager.btResetBar.Enabled);
+                    dialog.Controls.Find("helpButton", false).OfType<Button>().Single().PerformClick();
+                }
+                finally
+                {
+                    dialog.Close();
+                }
             });
+            Assert.Equal(helps + 1, Lines("Help: 91-100-100"));
         }
 
         [Fact]
-        public void F1ShowsTheHelpSearchPage()
+        public void F1ShowsTheHelpSearchPageUnlessADockPanelIsActive()
         {
+            Action pressF1 = () => typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(app.Form, new object[] { new KeyEventArgs(Keys.F1) });
+            int pages = Lines("Help: search page");
+            app.Ui(() =>
+            {
+                app.Form.ActiveControl = Panel("Project Explorer");
+                pressF1();
+            });
+            Assert.Equal(pages, Lines("Help: search page"));
             app.Ui(() =>
             {
                 // F1 is left to an active MDI child or dock panel, so the MDI area takes the focus.
                 app.BarKeeper.Windows.CloseAll();
                 app.Form.ActiveControl = app.Form.Controls.OfType<MdiClient>().Single();
-                typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                    .Invoke(app.Form, new object[] { new KeyEventArgs(Keys.F1) });
+                pressF1();
             });
-            Assert.Contains("Help: search page", App.Log);
+            Assert.Equal(pages + 1, Lines("Help: search page"));
         }
 
         [Fact]

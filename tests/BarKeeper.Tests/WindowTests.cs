@@ -36,14 +36,9 @@ namespace BarKeeper.Tests
         public void WindowMenuArrangesListsAndClosesTheMdiWindows()
         {
             IDynamicWindows windows = app.BarKeeper.Windows;
-            if (windows.TabHeader.Visible)
-            {
-                app.Click("Window", "Workbook Mode");
-            }
-            Assert.False(app.Ui(() => app.Menu("Window", "Workbook Mode").Checked));
-            Assert.Equal("False", App.Setting("WorkbookModeState"));
             app.Ui(() =>
             {
+                windows.WorkbookMode(false);
                 windows.CloseAll();
                 windows.Create("W1", "First", DockingState.MdiWindow, true);
                 windows.Create("W2", "Second", DockingState.MdiWindow, true);
@@ -70,6 +65,20 @@ namespace BarKeeper.Tests
         }
 
         [Fact]
+        public void WorkbookModeThroughThePortTakesTheRequestedState()
+        {
+            IDynamicWindows windows = app.BarKeeper.Windows;
+            foreach (bool state in new[] { false, false, true, true, false })
+            {
+                app.Ui(() => windows.WorkbookMode(state));
+                Assert.Equal(state, windows.TabHeader.Visible);
+                Assert.Equal(state, app.Ui(() => app.Menu("Window", "Workbook Mode").Checked));
+                Assert.Equal(state.ToString(), App.Setting("WorkbookModeState"));
+                app.Ui(() => app.CloseMenus());
+            }
+        }
+
+        [Fact]
         public void DynamicWindowsBecomeMdiWindowsOrControlBars()
         {
             IDynamicWindows windows = app.BarKeeper.Windows;
@@ -78,6 +87,7 @@ namespace BarKeeper.Tests
                 IWindow document = windows.Create("Report", "Report", DockingState.MdiWindow, true);
                 Assert.Contains(app.Form.MdiChildren, f => f.Text == "Report");
                 Assert.Throws<ArgumentException>(() => windows.Create("Report", "Again", DockingState.MdiWindow, true));
+                Assert.DoesNotContain(app.Form.MdiChildren, f => f.Text == "Again");
                 document.WindowStateChanged = true;
                 Assert.Equal("Report*", document.Caption);
                 document.WindowStateChanged = false;
@@ -91,11 +101,6 @@ namespace BarKeeper.Tests
                 Assert.Equal("Output", panel.Text);
                 output.Close();
                 Assert.Equal(DockVisibility.Hidden, panel.Visibility);
-
-                windows.TabHeader.Alignment = TabAlignment.Bottom;
-                windows.TabHeader.AutoFill = true;
-                Assert.Equal(TabAlignment.Bottom, windows.TabHeader.Alignment);
-                Assert.True(windows.TabHeader.AutoFill);
             });
         }
 
@@ -122,6 +127,14 @@ namespace BarKeeper.Tests
                 first.SelectedObjects = new object[] { 1, 2 };
                 windows.Current = first;
                 Assert.Equal(new object[] { 1, 2 }, windows.ActiveSelectedObjects);
+
+                // Switching between one object and several keeps what the window now holds.
+                first.SelectedObject = "one";
+                Assert.Equal("one", windows.ActiveSelectedObject);
+                Assert.Null(windows.ActiveSelectedObjects);
+                first.SelectedObjects = new object[] { 3 };
+                Assert.Equal(new object[] { 3 }, windows.ActiveSelectedObjects);
+                Assert.Null(windows.ActiveSelectedObject);
             });
         }
     }

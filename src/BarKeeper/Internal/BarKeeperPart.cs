@@ -1202,14 +1202,17 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
                 string layoutPath = (userApplicationDataPath != null) ? Path.Combine(userApplicationDataPath, sessionLayoutFileName) : null;
                 
                 // A failed save cancels the close only when the user chose No in the question
-                // dialog. Settings are still saved and the backup is still deleted after that,
-                // even when the close has been cancelled.
+                // dialog. Settings are still saved and the backup, where there is a user data
+                // folder, is still deleted after that, even when the close has been cancelled.
                 if ((userApplicationDataPath != null) && (!SaveLayoutAtShutdown(layoutPath))) 
                 {
                     e.Cancel = true;
                 }
                 SaveSettings();
-                DeleteDuplicatedSessionLayout(layoutPath);
+                if (layoutPath != null)
+                {
+                    DeleteDuplicatedSessionLayout(layoutPath);
+                }
             }
             else
             {

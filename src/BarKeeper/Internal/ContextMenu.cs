@@ -149,8 +149,8 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
                         dropDown.RenderMode = ToolStripRenderMode.System;
                         newMenu.DropDown = dropDown;
 
-                        // Children are consumed from the same list; they must lie strictly between
-                        // this item's position and its position plus 99 steps of the next level.
+                        // Children are consumed from the same list; they must lie after this
+                        // item's position and at most 99 steps of the next level beyond it.
                         CreateSubMenu(dropDown.Items, level + 1, menuItem.Position, menuItemList);
                     }
                     else

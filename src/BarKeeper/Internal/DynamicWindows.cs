@@ -47,18 +47,15 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
     /// <returns>The specialized Window accessor variable.</returns>
     public IWindow Create(string name, string caption, DockingState initialDockState, bool visibility)
     {
-      // A duplicate name makes Add throw. That exception is replaced by an ArgumentException
-      // carrying the window name, and the original exception is not kept.
-      Window window = new Window(name, caption, initialDockState, visibility, this.accessTabHeader, this);
-      try
-      {
-        this.Add(name, window);
-        BarKeeperPart.InternalWindowList.Add(window);
-      }
-      catch( Exception )
+      // A taken name is refused with an ArgumentException carrying the window name before the
+      // window is built, so no stray form or dock panel stays behind.
+      if (this.ContainsKey(name))
       {
         throw new ArgumentException(Resources.ExceptionDynamicWindowsCreate, name);
       }
+      Window window = new Window(name, caption, initialDockState, visibility, this.accessTabHeader, this);
+      this.Add(name, window);
+      BarKeeperPart.InternalWindowList.Add(window);
       return window;
     }
 
@@ -166,12 +163,11 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
     {
       foreach (StandardMenuItem menuItem in BarKeeperPart.StandardMenuItemList)
       {
-        if (menuItem.Name == "WindowWorkbookModeMenuItem")
+        // The handler toggles workbook mode, so it runs only when the requested state differs from
+        // the current one. Only the menu item with this fixed name is touched, and if no such item
+        // is listed, nothing happens.
+        if (menuItem.Name == "WindowWorkbookModeMenuItem" && this.TabHeader.Visible != state)
         {
-          // Checked is set before the handler runs, so the handler sees the requested state. Only
-          // the menu item with this fixed name is touched, and if no such item is listed, nothing
-          // happens.
-          menuItem.Checked = state;
           menuItem.GuiCommand.CallPrimaryEventHandler(EventArgs.Empty);
         }
       }

@@ -11,8 +11,8 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
   public class WindowsDictionary : Dictionary<string, IWindow>, IWindows
   {
     /// <summary>
-    /// The change handlers keep at most one of activeSelectedObject and activeSelectedObjects set;
-    /// a new value for one clears the other.
+    /// The change handlers take both kinds from the window, which holds at most one of them, so at
+    /// most one of activeSelectedObject and activeSelectedObjects stays set.
     /// </summary>
     private object activeSelectedObject;
     private object[] activeSelectedObjects;
@@ -97,9 +97,9 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
           this.activeSelectedObject = window.SelectedObject;
           this.FireActiveSelectedObjectChanged();
         }
-        if (this.activeSelectedObjects != null)
+        if (this.activeSelectedObjects != window.SelectedObjects)
         {
-          this.activeSelectedObjects = null;
+          this.activeSelectedObjects = window.SelectedObjects;
           this.FireActiveSelectedObjectsChanged();
         }
       }
@@ -115,9 +115,9 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
           this.activeSelectedObjects = window.SelectedObjects;
           this.FireActiveSelectedObjectsChanged();
         }
-        if (this.activeSelectedObject != null)
+        if (this.activeSelectedObject != window.SelectedObject)
         {
-          this.activeSelectedObject = null;
+          this.activeSelectedObject = window.SelectedObject;
           this.FireActiveSelectedObjectChanged();
         }
       }

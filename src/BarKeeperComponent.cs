@@ -206,7 +206,12 @@ namespace torneTec.SystemDesk.Components
             // was added to the settings.
             xsdReader = XmlReader.Create(new MemoryStream(Encoding.UTF8.GetBytes(Properties.Resources.CommandStructure)));
             chameleonValidator.Add(null, xsdReader);
-            XDocument doc = XDocument.Load(documentReader);
+            // The file is closed once it is loaded, and also when its validation fails.
+            XDocument doc;
+            using (documentReader)
+            {
+                doc = XDocument.Load(documentReader);
+            }
             doc.Validate(chameleonValidator, valHandler);
             // All element lookups below use the root's own namespace, so they work with or without
             // a declared namespace.

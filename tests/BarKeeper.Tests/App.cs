@@ -137,6 +137,13 @@ namespace BarKeeper.Tests
             }
         }
 
+        /// <summary>Raises an event of a rendered item as WinForms does for the user's action.</summary>
+        public static void Raise(ToolStripItem item, string method)
+        {
+            typeof(ToolStripItem).GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(item, new object[] { EventArgs.Empty });
+        }
+
         public StatusStrip StatusStrip
         {
             get { return Form.Controls.OfType<StatusStrip>().Single(); }

@@ -28,11 +28,13 @@ namespace BarKeeper.Tests
             IContextMenuHelper helper = app.BarKeeper.ContextMenuHelper;
             IGuiCommand statusbar = app.BarKeeper.GuiCommands.GetGuiCommand("ViewStatusbarGuiCommand");
             IGuiCommand customize = app.BarKeeper.GuiCommands.GetGuiCommand("ToolsCustomizeGuiCommand");
+            IGuiCommand cascade = app.BarKeeper.GuiCommands.GetGuiCommand("WindowCascadeGuiCommand");
             ModifyContextMenuEventHandler fill = (sender, items, context, point) =>
             {
                 items.CreateOrGetContextDropDownMenuItem("More", "More", 10000);
                 items.CreateOrGetStandardMenuItem("Inner", 10100, customize);
                 items.CreateOrGetStandardMenuItem("Status", 20000, statusbar).BeginGroup = true;
+                items.CreateOrGetStandardMenuItem("Deep", 30102, cascade);
                 items.CreateOrGetStandardMenuItem("Edit", 800000, customize);
                 items.CreateOrGetStandardMenuItem("Last", 990000, customize);
             };
@@ -48,12 +50,12 @@ namespace BarKeeper.Tests
             {
                 menu.Show(app.Form, new Point(20, 20), ToolStripDropDownDirection.BelowRight,
                     (sender, e) => strip = (ContextMenuStrip)sender, (sender, e) => closing = true, (sender, e) => closed = true);
-                Assert.Equal(new[] { "More", "", "Status Bar", "", "Customize...", "", "Customize..." },
+                Assert.Equal(new[] { "More", "", "Status Bar", "Cascade", "", "Customize...", "", "Customize..." },
                     strip.Items.Cast<ToolStripItem>().Select(i => i.Text.Replace("&", "")));
                 Assert.Equal(new[] { "Customize..." },
                     ((ToolStripMenuItem)strip.Items[0]).DropDownItems.Cast<ToolStripItem>().Select(i => i.Text.Replace("&", "")));
                 Assert.True(strip.Items[2].Font.Bold);
-                Assert.False(strip.Items[4].Font.Bold);
+                Assert.False(strip.Items[5].Font.Bold);
                 strip.Items[2].PerformClick();
                 Assert.False(app.StatusStrip.Visible);
                 strip.Close();

@@ -246,18 +246,12 @@ namespace BarKeeper.Tests
             app.Ui(() =>
             {
                 ToolStripMenuItem item = app.Menu("View", "Status Bar");
-                Raise(item, "OnMouseEnter");
+                App.Raise(item, "OnMouseEnter");
                 Assert.Equal("Shows or hides the status bar.", app.StatusStrip.Items[0].Text);
-                Raise(item, "OnMouseLeave");
+                App.Raise(item, "OnMouseLeave");
                 Assert.Equal("Ready", app.StatusStrip.Items[0].Text);
                 app.CloseMenus();
             });
-        }
-
-        private static void Raise(ToolStripItem item, string method)
-        {
-            typeof(ToolStripItem).GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .Invoke(item, new object[] { EventArgs.Empty });
         }
     }
 }

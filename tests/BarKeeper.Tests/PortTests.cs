@@ -126,6 +126,7 @@ namespace BarKeeper.Tests
                 Assert.NotNull(toolbar.Buttons.GetStandardButton("StatusbarButton"));
                 toolbar.Visible = true;
                 Assert.True(Button("Test", "Status Bar").Available);
+                toolbar.Buttons.GetStandardButton("StatusbarButton").GuiCommand = statusbar;
                 Button("Test", "Status Bar").PerformClick();
                 Assert.False(app.StatusStrip.Visible);
                 Button("Test", "Status Bar").PerformClick();
@@ -177,6 +178,11 @@ namespace BarKeeper.Tests
                 progress.Reset();
                 Assert.Equal(0, shown.Value);
                 Assert.Throws<ArgumentException>(() => items.CreateOrGetTextStrip("Other", 1, 10));
+                int first = 0, second = 0;
+                mode.ItemDoubleClick += (sender, e) => first++;
+                mode.ItemDoubleClick += (sender, e) => second++;
+                App.Raise(app.StatusStrip.Items[1], "OnDoubleClick");
+                Assert.Equal(new[] { 1, 1 }, new[] { first, second });
                 app.BarKeeper.Statusbar.Text = "Busy";
                 Assert.Equal("Busy", app.StatusStrip.Items[0].Text);
                 app.BarKeeper.Statusbar.Text = "Ready";

@@ -201,8 +201,8 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
     /// </summary>
     public IGuiCommand GuiCommand
     {
-      // The value must not be null, because its members are read at once. The constructor assigns
-      // it once, and each further assignment subscribes the click or change handler again.
+      // The value must not be null, because its members are read at once. Each assignment first
+      // drops the click or change subscription of the one before, so it is held at most once.
       set
       {
         if (this is StandardButton)
@@ -225,6 +225,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
           }
 
           // Without a handler the item is still created and shown, but a click does nothing.
+          this.toolbarItem.ItemClick -= new DevExpress.XtraBars.ItemClickEventHandler(this.ToolbarItem_ItemClick);
           if (accessGuiCommand.EventHasHandler)
           {
             //add the toolbar handler explicit then set the delegate pointer and assiggn it to the button
@@ -248,6 +249,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
             this.comboBoxItem.Hint = accessGuiCommand.TooltipText;
             this.comboBoxItem.Description = accessGuiCommand.Description;
 
+            this.comboBoxItem.EditValueChanged -= new EventHandler(this.ComboBoxItem_EditValueChanged);
             if (accessGuiCommand.EventHasHandler)
             {
               this.comboBoxItem.EditValueChanged += new EventHandler(this.ComboBoxItem_EditValueChanged);
@@ -268,6 +270,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
             this.editButtonItem.Hint = accessGuiCommand.TooltipText;
             this.editButtonItem.Description = accessGuiCommand.Description;
 
+            this.editButtonItem.EditValueChanged -= new EventHandler(this.EditButtonItem_EditValueChanged);
             if (accessGuiCommand.EventHasHandler)
             {
               //add the toolbar handler explicit then set the delegate pointer and assiggn it to the button

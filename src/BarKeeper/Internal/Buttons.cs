@@ -103,6 +103,10 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
             }
           }
 
+          //add the bar button to the button dictionary of the toolbar before the toolbar, so a
+          //name taken by another kind of button throws before the toolbar shows the item.
+          this.Add(button.Name, button);
+
           if (beginGroup)
           {
             //set the new group symbol for the next item in the toolbar.
@@ -113,9 +117,6 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
             //normal add process.
             this.parentToolbar.BarKeeperToolbar.AddItem(button.ToolbarItem);
           }
-          
-          //add the bar button to the button dictionary of the toolbar
-          this.Add(button.Name, button);
         }
 
         // Return IStandardButton object for user access to cast to the correct type

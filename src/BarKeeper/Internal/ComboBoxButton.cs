@@ -35,16 +35,23 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
     /// </summary>
     public event EventHandler DropDownEventHandler
     {
-      // One ItemPress subscription is added per added handler and removed per removed handler.
+      // The ItemPress subscription is added with the first handler and removed with the last, so
+      // one press reaches each handler once.
       add
       {
-        this.ComboBoxItem.ItemPress += new DevExpress.XtraBars.ItemClickEventHandler(this.DropDown_ItemClick);
+        if (this.dropDownEventHandler == null)
+        {
+          this.ComboBoxItem.ItemPress += new DevExpress.XtraBars.ItemClickEventHandler(this.DropDown_ItemClick);
+        }
         this.dropDownEventHandler += value;
       }
       remove
       {
-        this.ComboBoxItem.ItemPress -= new DevExpress.XtraBars.ItemClickEventHandler(this.DropDown_ItemClick);
         this.dropDownEventHandler -= value;
+        if (this.dropDownEventHandler == null)
+        {
+          this.ComboBoxItem.ItemPress -= new DevExpress.XtraBars.ItemClickEventHandler(this.DropDown_ItemClick);
+        }
       }
     }
 

@@ -185,9 +185,11 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
                 }
                 else  // Dig another level deeper. ItemOnMenu -> NextLevel
                 {
-                    // No parent item exists at this level, so the deeper item is attached to the
-                    // current collection instead of a submenu.
-                    CreateSubMenu(contextMenuItemCollection, level + 1, menuItem.Position, menuItemList);
+                    // No parent item exists at this level, so the deeper item is put back and
+                    // attached to the current collection instead of a submenu, from the start of
+                    // its step at this level.
+                    menuItemList.Insert(0, menuItem);
+                    CreateSubMenu(contextMenuItemCollection, level + 1, menuItem.Position - (menuItem.Position % maxDepth), menuItemList);
                 }
 
                 // Set the next menu item...

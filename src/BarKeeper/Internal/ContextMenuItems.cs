@@ -144,8 +144,8 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
 
                 // The new drop-down is also recorded in the shared BarKeeperPart list, but only
                 // when it is first created.
-                BarKeeperPart.DropDownMenuItemList.Add(newDropDownItem);
                 Add(newDropDownItem.Name, newDropDownItem);
+                BarKeeperPart.DropDownMenuItemList.Add(newDropDownItem);
             }
 
             return newDropDownItem;

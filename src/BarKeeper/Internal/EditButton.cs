@@ -23,9 +23,9 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
     /// </summary>
     public string Text
     {
-      // The value is read from whichever item the subtype created. For a combo box, any non-string
-      // value, null included, yields a fixed message text instead. For a plain edit field, null
-      // comes back as null and a non-string value throws InvalidCastException.
+      // The value is read from whichever item the subtype created. Null comes back as null. For a
+      // combo box, any other non-string value yields a fixed message text instead. For a plain
+      // edit field, a non-string value throws InvalidCastException.
       get 
       {
         string text = "";
@@ -35,7 +35,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
 
           if (casting is ComboBoxButton)
           {
-            if (this.ComboBoxItem.EditValue is string)
+            if (this.ComboBoxItem.EditValue == null || this.ComboBoxItem.EditValue is string)
             {
               text = (string)this.ComboBoxItem.EditValue;
             }

@@ -357,12 +357,13 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
                     if (value == null) { return; }
                     // Clearing before adding keeps the delegate to a single target, so
                     // Temp_ItemClick invokes exactly one handler.
+                    BarKeeperPart.EventList.Remove(primaryEventHandler);
                     primaryEventHandler = null;
                     eventHasHandler = false;
                     primaryEventHandler += value;
                     eventHasHandler = true;
-                    // The replaced handler is not removed from EventList, so it still counts as
-                    // "added" for a later remove.
+                    // The replaced handler was taken out of EventList above, so a later remove of
+                    // it does nothing.
                     BarKeeperPart.EventList.Add(value);
                     BarKeeperTraceMessage mes = new BarKeeperTraceMessage(string.Format(Resources.ExceptionPrimaryEventHandler2GuiCommand, name, value.Method.Name));
                     mes.Submit();

@@ -34,11 +34,16 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
                 // Init previously selected type to NULL
                 previouslySelectedType = null;
 
+                // Handlers are detached from the previous windows object before they are
+                // attached to the new one, so reassigning the same object subscribes once.
+                if (windows != null)
+                {
+                    windows.ActiveSelectedObjectChanged -= new EventHandler(OnWindowsActiveSelectedObjectChanged);
+                    windows.ActiveSelectedObjectsChanged -= new EventHandler(OnWindowsActiveSelectedObjectsChanged);
+                }
                 windows = value;
                 if (windows != null)
                 {
-                    // Handlers are attached to the new windows object without being detached from
-                    // the previous one, so reassigning the same object subscribes twice.
                     windows.ActiveSelectedObjectChanged += new EventHandler(OnWindowsActiveSelectedObjectChanged);
                     windows.ActiveSelectedObjectsChanged += new EventHandler(OnWindowsActiveSelectedObjectsChanged);
                 }

@@ -49,17 +49,16 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
                 throw new ArgumentException(Resources.ExceptionNullGuiCommandStandardMenuItem, name);
             }
 
-            // Built before the duplicate check only to read its Name; this first instance is
-            // discarded on both branches, though its constructor has already subscribed to the
+            // Nothing is built before the duplicate check, since the constructor subscribes to the
             // command's NotifyEnabledChanged event.
-            StandardMenuItem user_standard_menu_item = new StandardMenuItem(name, position, guiCommand);
+            StandardMenuItem user_standard_menu_item = null;
             bool alreadyCreated = false;
 
             // Only a StandardMenuItem with the same name counts as existing; the loop does not
             // stop at the first match, so every entry is visited.
             foreach (MenuItem item in Values)
             {
-                if (item is StandardMenuItem && user_standard_menu_item.Name == item.Name)
+                if (item is StandardMenuItem && name == item.Name)
                 {
                     alreadyCreated = true;
                 }
@@ -70,7 +69,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
             {
                 // The existing item is returned as it is, and the position and command passed in
                 // are ignored.
-                user_standard_menu_item = this[user_standard_menu_item.Name] as StandardMenuItem;
+                user_standard_menu_item = this[name] as StandardMenuItem;
             }
             else
             {
@@ -87,10 +86,10 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
                     }
                 }
 
-                // The global list is updated before the dictionary; if Add throws because the name
-                // belongs to another kind of item, the global list still keeps the new entry.
-                BarKeeperPart.StandardMenuItemList.Add(user_standard_menu_item);
+                // The dictionary is updated before the global list; if Add throws because the name
+                // belongs to another kind of item, the global list does not get the new entry.
                 Add(user_standard_menu_item.Name, user_standard_menu_item);
+                BarKeeperPart.StandardMenuItemList.Add(user_standard_menu_item);
             }
 
             return user_standard_menu_item;
@@ -165,10 +164,10 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
                     }
                 }
 
-                // Added to the global list first, so a failing Add below leaves the global list
-                // holding an item the registry lacks.
-                BarKeeperPart.MainMenuItemArrayList.Add(user_main_menu_item);
+                // Added to the registry first, so a failing Add leaves the global list without an
+                // item the registry lacks.
                 Add(user_main_menu_item.Name, user_main_menu_item);
+                BarKeeperPart.MainMenuItemArrayList.Add(user_main_menu_item);
             }
 
             return user_main_menu_item;
@@ -239,10 +238,10 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
                     }
                 }
 
-                // Global list first, then dictionary; a failure in Add leaves the global list out
-                // of step.
-                BarKeeperPart.DropDownMenuItemList.Add(user_dropdown_menu_item);
+                // Dictionary first, then global list; a failure in Add leaves the global list in
+                // step.
                 Add(user_dropdown_menu_item.Name, user_dropdown_menu_item);
+                BarKeeperPart.DropDownMenuItemList.Add(user_dropdown_menu_item);
             }
 
             return user_dropdown_menu_item;

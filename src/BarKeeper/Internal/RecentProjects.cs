@@ -89,10 +89,16 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
             }
 
             // Only one entry is dropped per call, the oldest at the end; with a cap of 10 and 10
-            // entries, adding an 11th removes index 9 first.
+            // entries, adding an 11th removes index 9 first. During Initialize the entries arrive
+            // newest first, so a full list takes no more of them.
             if (BarKeeperPart.MostRecentlyUsedListProject.Strings.Count >= maxItemsInList)
             {
-                // With a cap of zero or less this runs on an empty list and RemoveAt(-1) throws.
+                if (initializeIsRunning)
+                {
+                    return;
+                }
+                // Outside Initialize, with a cap of zero or less this runs on an empty list and
+                // RemoveAt(-1) throws.
                 BarKeeperPart.MostRecentlyUsedListProject.Strings.RemoveAt(BarKeeperPart.MostRecentlyUsedListProject.Strings.Count-1);
             }
             // During Initialize, items arrive oldest-last, so appending preserves their order;

@@ -84,11 +84,11 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
                 }
 
                 // The click is wired only when the command already has a handler; a handler
-                // attached later is not reached through this item.
+                // attached later is not reached through this item. The subscription of an earlier
+                // assignment is dropped first, so one click calls the command once.
+                this.StandardMenuItem.ItemClick -= new ItemClickEventHandler(StandardMenuItem_ItemClick);
                 if (accessGuiCommand.EventHasHandler)
                 {
-                    // Each assignment of a command with a handler adds another subscription, so a
-                    // second assignment makes one click call the command twice.
                     this.StandardMenuItem.ItemClick += new ItemClickEventHandler(StandardMenuItem_ItemClick);
                 }
 

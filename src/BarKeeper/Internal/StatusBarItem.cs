@@ -310,24 +310,30 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
         event EventHandler itemDoubleClick;
         public event EventHandler ItemDoubleClick
         {
-            // Every add also attaches the forwarder to the bar item, so with two subscribers one
-            // double-click raises the event twice for each.
+            // The forwarder is attached to the bar item with the first subscriber and detached
+            // with the last, so one double-click raises the event once for each.
             add
             {
+                if (itemDoubleClick == null)
+                {
+                    StatusBarTextStrip.ItemDoubleClick += new DevExpress.XtraBars.ItemClickEventHandler(StatusBarTextStrip_ItemDoubleClick);
+                }
                 itemDoubleClick += value;
-                StatusBarTextStrip.ItemDoubleClick += new DevExpress.XtraBars.ItemClickEventHandler(StatusBarTextStrip_ItemDoubleClick);
             }
             remove
             {
                 itemDoubleClick -= value;
-                StatusBarTextStrip.ItemDoubleClick -= new DevExpress.XtraBars.ItemClickEventHandler(StatusBarTextStrip_ItemDoubleClick);
+                if (itemDoubleClick == null)
+                {
+                    StatusBarTextStrip.ItemDoubleClick -= new DevExpress.XtraBars.ItemClickEventHandler(StatusBarTextStrip_ItemDoubleClick);
+                }
             }
         }
 
         void StatusBarTextStrip_ItemDoubleClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            // Raised without a null check; if all subscribers are removed while the bar item still
-            // forwards, this throws.
+            // Raised without a null check; the forwarder is attached only while there are
+            // subscribers.
             itemDoubleClick(this, e);
         }
         

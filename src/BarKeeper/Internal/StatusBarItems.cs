@@ -53,10 +53,10 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
                     }
                 }
 
-                // Added to the global list before the dictionary, so a failing Add leaves the
-                // global list holding the item.
-                BarKeeperPart.StatusbarItemList.Add(user_textstrip);
+                // Added to the dictionary before the global list, so a name taken by another item
+                // makes Add throw before the global list holds the item.
                 Add(user_textstrip.Name, user_textstrip);
+                BarKeeperPart.StatusbarItemList.Add(user_textstrip);
             }
 
             return user_textstrip;
@@ -102,10 +102,10 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
                     }
                 }
 
-                // Global list first, then dictionary; a duplicate key in Add leaves the two out of
-                // step.
-                BarKeeperPart.StatusbarItemList.Add(user_progressbar);
+                // Dictionary first, then global list; a duplicate key in Add leaves both without
+                // the item.
                 Add(user_progressbar.Name, user_progressbar);
+                BarKeeperPart.StatusbarItemList.Add(user_progressbar);
             }
             return user_progressbar;
         }

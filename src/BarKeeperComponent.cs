@@ -315,9 +315,9 @@ namespace torneTec.SystemDesk.Components
             commandOffice2003.PrimaryEventHandler += CommandOffice2003_PrimaryEventHandler;
             commandOffice2003.Enabled = true;
 
-            IGuiCommand commandochOfficeXP = BarKeeperPart.GuiCommands.GetGuiCommand("ViewOfficeXPGuiCommand");
-            commandochOfficeXP.PrimaryEventHandler += CommandOfficeXP_PrimaryEventHandler;
-            commandochOfficeXP.Enabled = true;
+            IGuiCommand commandOfficeXP = BarKeeperPart.GuiCommands.GetGuiCommand("ViewOfficeXPGuiCommand");
+            commandOfficeXP.PrimaryEventHandler += CommandOfficeXP_PrimaryEventHandler;
+            commandOfficeXP.Enabled = true;
 
             IGuiCommand commandWindowsXP = BarKeeperPart.GuiCommands.GetGuiCommand("ViewWindowsXPGuiCommand");
             commandWindowsXP.PrimaryEventHandler += CommandWindowsXP_PrimaryEventHandler;

@@ -141,7 +141,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
             Properties.Settings.Default.PreviousAmountOfItems = 0;
             Properties.Settings.Default.Save();
             ResetLayoutInfoMessage resetMessage = new ResetLayoutInfoMessage();
-            ((RawMessage)resetMessage).Submit();
+            resetMessage.Submit();
         }
     }
 }

@@ -103,7 +103,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
             int maxLevel = 3;
             // Size of one step at this level: level 1 gives 10^4 = 10000, level 2 gives 100, level
             // 3 gives 1.
-            int maxDepth = (int)Math.Floor(Math.Pow((double)10, (maxLevel - level) * 2));
+            int maxDepth = (int)Math.Floor(Math.Pow(10, (maxLevel - level) * 2));
             int thisLevelMin = startPosition;
             // Inclusive upper bound of the children of startPosition; at level 1 from 0 this is
             // 990000, at level 2 from 20000 it is 29900.

@@ -31,9 +31,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
         string text = "";
         if (this != null)
         {
-          EditButton casting = this as EditButton;
-
-          if (casting is ComboBoxButton)
+          if (this is ComboBoxButton)
           {
             if (this.ComboBoxItem.EditValue == null || this.ComboBoxItem.EditValue is string)
             {
@@ -61,9 +59,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
         {
           if (this != null)
           {
-            EditButton casting = this as EditButton;
-
-            if (casting is ComboBoxButton)
+            if (this is ComboBoxButton)
             {
               this.ComboBoxItem.EditValue = value;
             }
@@ -87,9 +83,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
         int width = 0;
         if (this != null)
         {
-          EditButton casting = this as EditButton;
-
-          if (casting is ComboBoxButton)
+          if (this is ComboBoxButton)
           {
             width = this.ComboBoxItem.Width;
           }
@@ -107,9 +101,7 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Internal
       {
         if (this != null)
         {
-          EditButton casting = this as EditButton;
-
-          if (casting is ComboBoxButton)
+          if (this is ComboBoxButton)
           {
             this.ComboBoxItem.Width = value;
           }

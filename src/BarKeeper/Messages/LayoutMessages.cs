@@ -13,9 +13,9 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Messages
         internal MissingSessionLayoutMessage(string fileName, string applicationPath)
         {
             this.ModuleName = "BarKeeper";
-            this.MainModuleNumber = ((int)(91));
-            this.SubModuleNumber = ((int)(100));
-            this.MessageCode = ((int)(1040));
+            this.MainModuleNumber = 91;
+            this.SubModuleNumber = 100;
+            this.MessageCode = 1040;
             this.DialogFormat = DialogFormat.None;
             this.AddParameter(fileName);
             string enc = MessageForwarder.EncodeParameterLinkInfo(LinkType.ShowDetailsAboutFile, applicationPath);
@@ -37,9 +37,9 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Messages
         {
             nothing = true;
             this.ModuleName = "BarKeeper";
-            this.MainModuleNumber = ((int)(91));
-            this.SubModuleNumber = ((int)(100));
-            this.MessageCode = ((int)(1041));
+            this.MainModuleNumber = 91;
+            this.SubModuleNumber = 100;
+            this.MessageCode = 1041;
             this.DialogFormat = DialogFormat.None;
             this.AddParameter(fileName);
             string enc = MessageForwarder.EncodeParameterLinkInfo(LinkType.ShowDetailsAboutFile, applicationPath);
@@ -59,9 +59,9 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Messages
         internal SessionLayoutQuestionMessage(string fileName, string applicationPath)
         {
             this.ModuleName = "BarKeeper";
-            this.MainModuleNumber = ((int)(91));
-            this.SubModuleNumber = ((int)(100));
-            this.MessageCode = ((int)(1062));
+            this.MainModuleNumber = 91;
+            this.SubModuleNumber = 100;
+            this.MessageCode = 1062;
             this.DialogFormat = DialogFormat.YesNo;
             this.AddParameter(fileName);
             string enc = MessageForwarder.EncodeParameterLinkInfo(LinkType.ShowDetailsAboutFile, applicationPath);
@@ -78,9 +78,9 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Messages
         public ResetLayoutQuestionMessage()
         {
             this.ModuleName = "BarKeeper";
-            this.MainModuleNumber = ((int)(91));
-            this.SubModuleNumber = ((int)(100));
-            this.MessageCode = ((int)(1060));
+            this.MainModuleNumber = 91;
+            this.SubModuleNumber = 100;
+            this.MessageCode = 1060;
             this.DialogFormat = DialogFormat.YesNo;
         }
     }
@@ -93,9 +93,9 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Messages
         public ResetLayoutInfoMessage()
         {
             this.ModuleName = "BarKeeper";
-            this.MainModuleNumber = ((int)(91));
-            this.SubModuleNumber = ((int)(100));
-            this.MessageCode = ((int)(1061));
+            this.MainModuleNumber = 91;
+            this.SubModuleNumber = 100;
+            this.MessageCode = 1061;
             this.DialogFormat = DialogFormat.MessageBox;
         }
     }
@@ -105,9 +105,9 @@ namespace torneTec.SystemDesk.Components.BarKeeper.Messages
         internal SessionLayoutInfoMessage()
         {
             this.ModuleName = "BarKeeper";
-            this.MainModuleNumber = ((int)(91));
-            this.SubModuleNumber = ((int)(100));
-            this.MessageCode = ((int)(1050));
+            this.MainModuleNumber = 91;
+            this.SubModuleNumber = 100;
+            this.MessageCode = 1050;
             this.DialogFormat = DialogFormat.MessageBox;
         }
     }
